@@ -1,0 +1,28 @@
+using Photon.Pun;
+using System.IO;
+using UnityEngine;
+using TMPro;
+
+public class SavedGamesMng : MonoBehaviour
+{
+    public GameObject content;
+    public GameObject buttonSave;
+    public void ShowSaves()
+    {
+        
+        // Creating the folder first stops GetDirectories from throwing on the first run.
+        Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "saves"));
+        string[] savedGames = Directory.GetDirectories(Application.persistentDataPath + "/" + "saves");
+
+        foreach (var savedGame in savedGames)
+        {
+            GameObject temp = Instantiate(buttonSave);
+            temp.transform.SetParent(content.transform, false);
+            // The label is the folder name, which SavedGameLoader later reads back as both room
+            // and save name.
+            temp.GetComponentInChildren<TextMeshProUGUI>().text = Path.GetFileName(savedGame);
+
+        }
+
+    }
+}
