@@ -40,6 +40,7 @@ public class CreateOnClick : MonoBehaviourPunCallbacks
                 roomName = inputRoom.text;
             }
             saveName = inputRoom.text;
+            Directory.CreateDirectory(Application.persistentDataPath + "/saves");
             string[] folders = Directory.GetDirectories(Application.persistentDataPath + "/saves");
             foreach (string folder in folders)
             {
