@@ -72,7 +72,9 @@ public static class Program
             case "move":
                 Input.SetAxis("Horizontal", float.Parse(words[1]));
                 Input.SetAxis("Vertical", float.Parse(words[2]));
+                Input.SetKey(words.Length > 4 ? words[4] : "", true);
                 Frames(Number(3, 1));
+                Input.SetKey(words.Length > 4 ? words[4] : "", false);
                 Input.SetAxis("Horizontal", 0);
                 Input.SetAxis("Vertical", 0);
                 break;
@@ -99,7 +101,7 @@ public static class Program
                 Show();
                 break;
             default:
-                Debug.Log("Commands: type FIELD TEXT, click BUTTON, key KEY [FRAMES], move H V FRAMES, look DX DY, mouse X Y, lmb, wait FRAMES, room NAME, player NICK, show");
+                Debug.Log("Commands: type FIELD TEXT, click BUTTON, key KEY [FRAMES], move H V FRAMES [KEY], look DX DY, mouse X Y, lmb, wait FRAMES, room NAME, player NICK, show");
                 break;
         }
         Frames(FramesAfterCommand);

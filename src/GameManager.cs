@@ -16,6 +16,7 @@ public class GameManager : MonoBehaviourPunCallbacks
     private byte[][][] Inventar;
 
     private int countOfPlayers;
+    Dictionary<string, byte[][]> dictInventory = new Dictionary<string, byte[][]>();
     ItemDatabase.Inventory inv;
     public ItemDatabase.Inventory inv2;
     public PhotonView view;
@@ -67,14 +68,15 @@ public class GameManager : MonoBehaviourPunCallbacks
         InventorySave.SaveInv(InventorySerialization.SerializeInventoryToBytes(inv).ToArray(), saveName, PhotonNetwork.LocalPlayer.NickName);
 
 
-        countOfPlayers = PhotonNetwork.CountOfPlayers;
+        countOfPlayers = PhotonNetwork.CurrentRoom.PlayerCount;
         Debug.Log(countOfPlayers);
+        dictInventory.Clear();
         if (countOfPlayers == 1)
         {
             Leave();
         }
         else
-            view.RPC("SaveClients", RpcTarget.All);
+            view.RPC("SaveClients", RpcTarget.Others);
     }
     public void Save()
     {
@@ -152,8 +154,8 @@ public class GameManager : MonoBehaviourPunCallbacks
     [PunRPC]
     public void SaveInvClients(byte[][] invByte, string playerInvName)
     {
-        Dictionary<string, byte[][]> dictInventory = new Dictionary<string, byte[][]>();
-        dictInventory.Add(playerInvName, invByte);
+        InventorySave.SaveInv(invByte, saveName, playerInvName);
+        dictInventory[playerInvName] = invByte;
         if (dictInventory.Count == countOfPlayers - 1)
         {
             Leave();

@@ -193,6 +193,7 @@ namespace Photon.Pun
         {
             rooms.Clear();
             callbacks.Clear();
+            lastActorNumber = 0;
             connected = false;
             AuthValues = null;
             PhotonServerSettings = new ServerSettings();
