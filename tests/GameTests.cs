@@ -284,7 +284,7 @@ public class GameTests : IDisposable
     public void MasterExitWithOthersWaitsForEveryInventoryAndSavesThem()
     {
         NewGame();
-        Run("player Anna", "player Bob", "key escape", "click MainMenu");
+        Run("room jinde", "player Anna", "player Bob", "key escape", "click MainMenu");
         Assert.Contains("PUN: RPC SaveClients sent to Others", log.ToString());
         GameManager game = Find<GameManager>();
         Inventory inv = Find<Inventory>();
