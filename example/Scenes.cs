@@ -118,7 +118,7 @@ public static class Scenes
         axe.AddComponent<PlayerTool>();
         AxeSwing swing = axe.AddComponent<AxeSwing>();
         swing.animator = axe.AddComponent<Animator>();
-        swing.blade = Box(Obj("Blade", axe, 0, -0.7f, -0.3f), Vector3.zero, new Vector3(0.4f, 0.6f, 1f)).transform;
+        swing.blade = Box(Obj("Blade", axe, -0.2f, -0.7f, -0.3f), Vector3.zero, new Vector3(0.3f, 0.6f, 0.8f)).transform;
         Resources.Add(player);
 
         GameObject tree = Obj("Tree");
@@ -243,6 +243,6 @@ public class AxeSwing : MonoBehaviour
     void Update()
     {
         bool swinging = animator.playedState == "axe" && animator.playedFrame == Time.frameCount;
-        blade.localPosition = new Vector3(0, -0.7f, swinging ? 0.9f : -0.3f);
+        blade.localPosition = new Vector3(-0.2f, -0.7f, swinging ? 0.8f : -0.3f);
     }
 }

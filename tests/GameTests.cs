@@ -61,7 +61,7 @@ public class GameTests : IDisposable
     static void StandBefore(GameObject target)
     {
         Bounds box = target.GetComponentInChildren<Collider>().bounds;
-        Find<Movement>().transform.position = new Vector3(box.center.x - 0.2f, 0, box.min.z - 0.55f);
+        Find<Movement>().transform.position = new Vector3(box.center.x, 0, box.min.z - 0.55f);
         Run("wait 2");
     }
 
