@@ -182,7 +182,7 @@ public class GameTests : IDisposable
         Assert.Equal(90, player.rotation.eulerAngles.y, 1);
 
         Run("player Anna");
-        Assert.Single(EngineHost.Objects.Where(go => go.GetComponent<Camera>() != null && go.transform.parent.name == "Head"));
+        Assert.Single(EngineHost.Objects, go => go.GetComponent<Camera>() != null && go.transform.parent.name == "Head");
     }
 
     [Fact]
