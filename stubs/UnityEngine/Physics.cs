@@ -49,12 +49,12 @@ namespace UnityEngine
         // Moves axis by axis and stops at the face of a solid collider of another object.
         public void Move(Vector3 motion)
         {
-            Transform root = transform.root();
+            Transform root = transform.root;
             for (int axis = 0; axis < 3; axis++)
             {
                 float d = motion[axis];
                 Bounds a = bounds;
-                foreach (Collider other in Physics.Colliders().Where(o => !o.isTrigger && o.transform.root() != root))
+                foreach (Collider other in Physics.Colliders().Where(o => !o.isTrigger && o.transform.root != root))
                 {
                     Bounds b = other.bounds;
                     if (d != 0 && Physics.Overlap(a, b, axis))
@@ -79,8 +79,6 @@ namespace UnityEngine
     public static class Physics
     {
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-
-        internal static Transform root(this Transform t) => t.parent == null ? t : t.parent.root();
 
         internal static IEnumerable<Collider> Colliders() => EngineHost.Live<Collider>(false).Where(c => c.enabled);
 
@@ -118,12 +116,14 @@ namespace UnityEngine
         internal static void Step()
         {
             Collider[] all = Colliders().ToArray();
+            Bounds[] boxes = all.Select(c => c.bounds).ToArray();
+            bool[] moving = all.Select(Moving).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
             {
                 for (int j = i + 1; j < all.Length; j++)
                 {
-                    if (all[i].transform.root() != all[j].transform.root() && (Moving(all[i]) || Moving(all[j])) && Overlap(all[i].bounds, all[j].bounds))
+                    if ((moving[i] || moving[j]) && all[i].transform.root != all[j].transform.root && Overlap(boxes[i], boxes[j]))
                     {
                         now.Add((all[i], all[j]));
                     }
