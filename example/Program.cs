@@ -72,9 +72,13 @@ public static class Program
             case "move":
                 Input.SetAxis("Horizontal", float.Parse(words[1]));
                 Input.SetAxis("Vertical", float.Parse(words[2]));
-                Input.SetKey(words.Length > 4 ? words[4] : "", true);
+                string held = words.Length > 4 ? words[4].ToLowerInvariant() : null;
+                if (held != null)
+                {
+                    Input.SetKey(held, true);
+                }
                 Frames(Number(3, 1));
-                Input.SetKey(words.Length > 4 ? words[4] : "", false);
+                Input.SetKey(held ?? "", false);
                 Input.SetAxis("Horizontal", 0);
                 Input.SetAxis("Vertical", 0);
                 break;
