@@ -22,7 +22,6 @@ public class BuildingManager : MonoBehaviourPunCallbacks
         if (buildings.Count == 0)
         {
             Debug.Log("Žádná budova");
-            return;
         }
         List<Tuple<List<float>, List<float>,string>> mylist = new List<Tuple<List<float>, List<float>, string>>();
         foreach (GameObject building in buildings)

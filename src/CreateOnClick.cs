@@ -21,6 +21,7 @@ public class CreateOnClick : MonoBehaviourPunCallbacks
         if (Ref != null)
         {
             Destroy(gameObject);
+            return;
         }
         Ref = this;
     }
@@ -70,7 +71,7 @@ public class CreateOnClick : MonoBehaviourPunCallbacks
         Debug.Log(message);
         if (opak == true)
         {
-            int ma = roomName.Length - saveName.Length;
+            int ma = (i - 1).ToString().Length;
             roomName = roomName.Remove(roomName.Length - ma);
         }
         opak = true;

@@ -36,6 +36,7 @@ public class GameManager : MonoBehaviourPunCallbacks
         {
             Debug.LogWarning("Další manažer od Bramerex ve scéně");
             Destroy(gameObject);
+            return;
         }
         Ref = this;
     }

@@ -24,9 +24,9 @@ public class PlayerTool : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Plays the "axe" animation on every left click, whatever is hit and whoever owns the
-        // view.
-        if (Input.GetMouseButtonDown(0))
+        // Plays the "axe" animation on every left click of the player who owns the view, whatever
+        // is hit.
+        if (Input.GetMouseButtonDown(0) && PhotonView.Get(this).IsMine)
         {
             miningAnim.Play("axe");
         }

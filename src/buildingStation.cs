@@ -52,7 +52,8 @@ public class buildingStation : MonoBehaviour
         {
             if (Input.GetButtonDown("Cancel"))
             {
-                Destroy(objekt);
+                if (objekt)
+                    PhotonNetwork.Destroy(objekt);
                 buildView.enabled = false;
                 Cursor.lockState = CursorLockMode.Locked;
                 FindObjectOfType<Movement>().gameObject.GetComponentInChildren<Camera>().enabled = true;
@@ -74,10 +75,10 @@ public class buildingStation : MonoBehaviour
             poziceMys = hit.point;
             if (remove == true && Input.GetMouseButtonDown(0))
             {
-                if (rayHit.transform.gameObject.GetComponent<Buildable>().destroyPovoleno == true)
+                if (temp.transform.gameObject.GetComponent<Buildable>().destroyPovoleno == true)
                 {
-                    FindObjectOfType<BuildingManager>().buildings.Remove(rayHit.transform.parent.gameObject);
-                    Destroy(rayHit.transform.parent.gameObject);
+                    FindObjectOfType<BuildingManager>().buildings.Remove(temp.transform.parent.gameObject);
+                    Destroy(temp.transform.parent.gameObject);
                 }
             }
         }
@@ -121,7 +122,7 @@ public class buildingStation : MonoBehaviour
                 if (objekt.GetComponentInChildren<Buildable>().kolize == false)
                     {
 
-                    PhotonView.Get(this).RPC("polozObjekt", RpcTarget.AllBuffered);
+                    polozObjekt();
                 }
             }            
         }
@@ -156,7 +157,7 @@ public class buildingStation : MonoBehaviour
             objekt.GetComponentInChildren<Buildable>().polozenoCheck();
             FindObjectOfType<BuildingManager>().buildings.Add(objekt);
             objekt = null;
-            PhotonView.Get(this).RPC("objectSpawn", RpcTarget.AllBuffered);
+            objectSpawn();
         }
         else Debug.Log("Nedostatek materilů - " + msg);
     }
@@ -164,7 +165,7 @@ public class buildingStation : MonoBehaviour
     {
         remove = true;
         if (objekt)
-            Destroy(objekt);
+            PhotonNetwork.Destroy(objekt);
         layerMask = layerRemove;
     }
 }

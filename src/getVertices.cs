@@ -45,7 +45,7 @@ public class getVertices : MonoBehaviour
                 float ra = 1 + Random.Range(-0.5f, 0.5f);
                 hranolek.transform.localScale = new Vector3(ra, ra, ra);
                 objekty.Add(hranolek);
-                usedVer.Add(myInt[ball]);
+                usedVer.Add(spawn);
             }
 
             myInt.RemoveAt(ball);

@@ -26,10 +26,9 @@ public class MapManager : MonoBehaviourPunCallbacks
     public void SaveData()
     {
         dataClass data = new dataClass();
-        // With no objects nothing is written, so an existing mapObjects.dat stays as it was.
+        // With no objects an empty list is written, so removed objects do not come back.
         if (objects.Count == 0) { 
             Debug.Log("Žádný objekt");
-            return;
         }
         List<Tuple<List<float>, List<float>, string>> data1 = new List<Tuple<List<float>, List<float>, string>>();
 

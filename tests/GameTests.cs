@@ -160,6 +160,14 @@ public class GameTests : IDisposable
         Assert.Equal(6, All("Water(Clone)").Length);
         Assert.NotNull(Find<Inventory>());
         Assert.Equal("svet", Find<inputUI>().roomNameText.text);
+
+        // On a scaled terrain the spacing holds between the objects' world positions.
+        Program.Start("Loading");
+        ((GameObject)Resources.Load("Map", typeof(GameObject))).transform.localScale = new Vector3(0.5f, 1, 0.5f);
+        Run("type RoomName les", "click Create", "wait 50");
+        objects = Find<MapManager>().objects;
+        float apart = Find<fitter>().rozestup;
+        Assert.DoesNotContain(objects, o => objects.Any(other => other != o && Math.Abs(other.transform.position.x - o.transform.position.x) <= apart && Math.Abs(other.transform.position.z - o.transform.position.z) <= apart));
     }
 
     [Fact]
@@ -229,6 +237,7 @@ public class GameTests : IDisposable
     public void BuildingTakesTheResourcesPlacesTurnsRedOverAnotherAndRemoves()
     {
         NewGame();
+        Run("player Anna");
         Inventory inv = Find<Inventory>();
         inv.Add(Scenes.Wood, 2);
         Find<Movement>().transform.position = new Vector3(0, 0, -10);
@@ -250,7 +259,12 @@ public class GameTests : IDisposable
         Assert.Single(Find<BuildingManager>().buildings);
         Assert.Equal(30, preview.transform.parent.rotation.eulerAngles.y, 1);
 
-        Run("click Remove", "wait 2", "lmb");
+        Assert.DoesNotContain("sent to AllBuffered", log.ToString());
+
+        // The click comes in the frame the pointer reaches the wall.
+        Run("click Remove", "mouse 0 0");
+        Input.mousePosition = new Vector3(400, 450);
+        Run("lmb");
         Assert.Empty(Find<BuildingManager>().buildings);
         Assert.False(wall);
         Run("key escape");
@@ -278,6 +292,13 @@ public class GameTests : IDisposable
         Assert.Equal(objects, Find<MapManager>().objects.Select(o => o.name + o.transform.position).OrderBy(n => n).ToArray());
         Assert.Equal("(5.00, 0.00, 5.00)", Assert.Single(Find<BuildingManager>().buildings).transform.position.ToString());
         Assert.Equal(3, Find<Inventory>().GetItemCount(Scenes.Wood));
+
+        foreach (GameObject o in Find<MapManager>().objects.ToArray())
+        {
+            o.GetComponent<Mineable>().removeObj();
+        }
+        Run("key escape", "click Save", "click MainMenu", "wait 10", "click SavedGames", "click svet", "wait 5");
+        Assert.Empty(Find<MapManager>().objects);
     }
 
     [Fact]
