@@ -24,21 +24,21 @@ public class getVertices : MonoBehaviour
 
     public void objectSpawn(Renderer hranice, List<GameObject> objekt, int pocetObjektu, float usedArea, float noise)
     {
-        Vector3 xyz1 = hranice.bounds.min;
-        Vector3 xyz2 = hranice.bounds.max;
-        List<Vector3> myInt = vertices.Distinct().ToList();
+        Vector3 min = hranice.bounds.min;
+        Vector3 max = hranice.bounds.max;
+        List<Vector3> freeVertices = vertices.Distinct().ToList();
         pocetLokal += pocetObjektu;
-        while (myInt.Count > 0)
+        while (freeVertices.Count > 0)
         {
             if (objekty.Count >= pocetLokal)
             {
                 break;
             }
-            int ball = Random.Range(0, myInt.Count);
+            int index = Random.Range(0, freeVertices.Count);
             Vector3 spawn;
-            spawn = transform.TransformPoint(new Vector3(myInt[ball].x + Random.Range(-noise, noise), myInt[ball].y + Random.Range(-0.5f, 0), myInt[ball].z + Random.Range(-noise, noise)));
+            spawn = transform.TransformPoint(new Vector3(freeVertices[index].x + Random.Range(-noise, noise), freeVertices[index].y + Random.Range(-0.5f, 0), freeVertices[index].z + Random.Range(-noise, noise)));
 
-            if (!IsTooClose(spawn, usedArea) && spawn.x < xyz2.x && spawn.y < xyz2.y && spawn.z < xyz2.z && spawn.x > xyz1.x && spawn.y > xyz1.y && spawn.z > xyz1.z)
+            if (!IsTooClose(spawn, usedArea) && spawn.x < max.x && spawn.y < max.y && spawn.z < max.z && spawn.x > min.x && spawn.y > min.y && spawn.z > min.z)
             {
 
                 GameObject hranolek = PhotonNetwork.InstantiateRoomObject(objekt[Random.Range(0, objekt.Count)].name, spawn, Quaternion.Euler(0f, Random.Range(0.0f, 359f), 0f), 0);
@@ -48,7 +48,7 @@ public class getVertices : MonoBehaviour
                 usedVer.Add(spawn);
             }
 
-            myInt.RemoveAt(ball);
+            freeVertices.RemoveAt(index);
 
         }
     }
