@@ -22,12 +22,12 @@ public class Buildable : MonoBehaviour
     }
     public void surovinaCheck()
     {
-        List<Tuple<string, int>> lisr = new List<Tuple<string, int>>();
+        List<Tuple<string, int>> suroviny = new List<Tuple<string, int>>();
         for (int i = 0; i < surovina.Count; i++)
         {
-            lisr.Add(new Tuple<string,int>(surovina[i],pocet[i]));
+            suroviny.Add(new Tuple<string,int>(surovina[i],pocet[i]));
         }
-        surovinaT = lisr;
+        surovinaT = suroviny;
     }
     private void OnTriggerExit(Collider other)
     {

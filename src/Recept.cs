@@ -5,15 +5,15 @@ using UnityEngine;
 
 class Recept
 {
-    private List<Tuple<string, int>> truple;
+    private List<Tuple<string, int>> suroviny;
     public Recept (List<Tuple<string,int>> tuples)
     {
-        truple = tuples;
+        suroviny = tuples;
     }
     public bool Kontrola(Inventory inv, out string msg)
     {
         msg = "";
-        foreach (Tuple<string, int> surovina in truple)
+        foreach (Tuple<string, int> surovina in suroviny)
         {
             Debug.Log(inv.GetItemCount(surovina.Item1));        
             Debug.Log(ItemDB.GetItemMetadata(surovina.Item1).VisibleName);        
@@ -27,7 +27,7 @@ class Recept
     }
     public void removeItems(Inventory inv, SimpleInventoryVisualizer vis)
     {
-        foreach (Tuple<string, int> item in truple)
+        foreach (Tuple<string, int> item in suroviny)
         {
             inv.Remove( item.Item1, item.Item2);
             inv.RegisterVisualizer(vis);
