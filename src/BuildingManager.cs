@@ -23,13 +23,12 @@ public class BuildingManager : MonoBehaviourPunCallbacks
         {
             Debug.Log("Žádná budova");
         }
-        List<Tuple<List<float>, List<float>,string>> mylist = new List<Tuple<List<float>, List<float>, string>>();
+        List<Tuple<List<float>, List<float>,string>> buildingsList = new List<Tuple<List<float>, List<float>, string>>();
         foreach (GameObject building in buildings)
         {
-            Tuple<List<float>, List<float>, string> data = save.SetBuildingData(building.transform, building.name.Replace("(Clone)", ""));
-            mylist.Add(data);
+            buildingsList.Add(save.SetBuildingData(building.transform, building.name.Replace("(Clone)", "")));
         }
-        save.buildingsList = mylist;
+        save.buildingsList = buildingsList;
         saving.SaveData(saveName, "buildings.dat", save.buildingsList);
         Debug.Log("Buildings data saved!");
 
@@ -37,19 +36,18 @@ public class BuildingManager : MonoBehaviourPunCallbacks
     public void loadData()
     {
         string ulozsoubor = Application.persistentDataPath;
-        string mapfolder = Path.Combine(ulozsoubor+"/saves", saveName);
-        if (File.Exists(Path.Combine(mapfolder, "buildings.dat")))
+        string saveFolder = Path.Combine(ulozsoubor+"/saves", saveName);
+        if (File.Exists(Path.Combine(saveFolder, "buildings.dat")))
         {
-            List<Tuple<List<float>, List<float>, string>> loadData = new List<Tuple<List<float>, List<float>, string>>();
-            loadData = saving.LoadData<List<Tuple<List<float>, List<float>, string>>>(saveName, "buildings.dat");
-            foreach (Tuple<List<float>, List<float>, string> data in loadData)
+            List<Tuple<List<float>, List<float>, string>> buildingsList = saving.LoadData<List<Tuple<List<float>, List<float>, string>>>(saveName, "buildings.dat");
+            foreach (Tuple<List<float>, List<float>, string> data in buildingsList)
             {
                 GameObject buildingPrefab = (GameObject)Resources.Load(data.Item3, typeof(GameObject));
                 Vector3 position = new Vector3(data.Item1[0], data.Item1[1], data.Item1[2]);
                 Quaternion rotation = new Quaternion(data.Item2[0], data.Item2[1], data.Item2[2], data.Item2[3]);
-                GameObject sphere = Instantiate(buildingPrefab, position, rotation);
-                sphere.GetComponentInChildren<Buildable>().polozeno = true;
-                buildings.Add(sphere);
+                GameObject building = Instantiate(buildingPrefab, position, rotation);
+                building.GetComponentInChildren<Buildable>().polozeno = true;
+                buildings.Add(building);
             }
             Debug.Log("Buildings data loaded!");
         }

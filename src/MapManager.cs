@@ -30,15 +30,14 @@ public class MapManager : MonoBehaviourPunCallbacks
         if (objects.Count == 0) { 
             Debug.Log("Žádný objekt");
         }
-        List<Tuple<List<float>, List<float>, string>> data1 = new List<Tuple<List<float>, List<float>, string>>();
+        List<Tuple<List<float>, List<float>, string>> objectsList = new List<Tuple<List<float>, List<float>, string>>();
 
         foreach (GameObject go in objects)
         {
-            Tuple<List <float>, List<float>, string> data2 = data.SetObjectData(go.transform, go.name.Replace("(Clone)", ""));
-            data1.Add(data2);
+            objectsList.Add(data.SetObjectData(go.transform, go.name.Replace("(Clone)", "")));
         }
 
-        data.objectsList = data1;
+        data.objectsList = objectsList;
         // Only the list is written, because the saving binder allows this list type but not
         // MapManager.dataClass.
         saving.SaveData(saveName, "mapObjects.dat", data.objectsList);
@@ -55,8 +54,6 @@ public class MapManager : MonoBehaviourPunCallbacks
         }
         if (File.Exists(Path.Combine(Application.persistentDataPath, "saves", saveName, "mapObjects.dat")))
         {
-            List<Tuple<List<float>, List<float>, string>> data1 = new List<Tuple<List<float>, List<float>, string>>();    
-
             foreach (var objectItem in saving.LoadData<List<Tuple<List<float>, List<float>, string>>>(saveName, "mapObjects.dat"))
             {
                 // Item1 holds x, y, z and Item2 holds x, y, z, w, the order SerializeVector3 and
