@@ -39,8 +39,7 @@ public class PlayerMng : MonoBehaviourPunCallbacks
             if (File.Exists(Path.Combine(Application.persistentDataPath, "saves", path, "inv.dat")))
             {
                 byte[][] invByte = InventorySave.LoadInv(saveName, PhotonNetwork.NickName);
-                Inventory invClass = InventorySerialization.DeserializeInventoryFromBytes(invByte, inv);
-                inv = invClass;
+                inv = InventorySerialization.DeserializeInventoryFromBytes(invByte, inv);
             }
             else
             {
@@ -56,7 +55,7 @@ public class PlayerMng : MonoBehaviourPunCallbacks
     }
 
     [PunRPC]
-    public void LoadClient(string playerName, int index)
+    public void LoadClient(string playerName, int actorNumber)
     {
         // playerName comes from another client, so a name that would resolve outside the save
         // folder, for example one containing "..", is refused before any file access.
@@ -72,7 +71,7 @@ public class PlayerMng : MonoBehaviourPunCallbacks
             view = GetComponent<PhotonView>();
         }
         // The reply goes only to the requesting actor number.
-        view.RPC("GetClientInv", PhotonNetwork.CurrentRoom.GetPlayer(index), invByte, PhotonNetwork.NickName); 
+        view.RPC("GetClientInv", PhotonNetwork.CurrentRoom.GetPlayer(actorNumber), invByte, PhotonNetwork.NickName); 
     }
 
     private static bool IsInsideSaveFolder(string saveName, string playerName)
@@ -93,7 +92,6 @@ public class PlayerMng : MonoBehaviourPunCallbacks
     {
         Debug.Log(playerName);
         inv = GetComponent<Inventory>();
-        Inventory invClass = InventorySerialization.DeserializeInventoryFromBytes(invByte, inv); //DŮLEŽITÉ
-        inv = invClass;
+        inv = InventorySerialization.DeserializeInventoryFromBytes(invByte, inv); //DŮLEŽITÉ
     } 
 }
