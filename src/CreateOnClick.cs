@@ -53,7 +53,6 @@ public class CreateOnClick : MonoBehaviourPunCallbacks
         }
         if (!string.IsNullOrEmpty(roomName))
         {
-            RoomOptions roomOptions = new RoomOptions();
             saveNameHolder.saveName = saveName;
             PhotonNetwork.CreateRoom(roomName, new RoomOptions { MaxPlayers = 5,PublishUserId = true });
         }
@@ -67,12 +66,12 @@ public class CreateOnClick : MonoBehaviourPunCallbacks
     public override void OnCreateRoomFailed(short returnCode, string message)
     {
         base.OnCreateRoomFailed(returnCode, message);
-        Debug.Log(32766);
+        Debug.Log(ErrorCode.GameIdAlreadyExists);
         Debug.Log(message);
         if (opak == true)
         {
-            int ma = (i - 1).ToString().Length;
-            roomName = roomName.Remove(roomName.Length - ma);
+            int numberLength = (i - 1).ToString().Length;
+            roomName = roomName.Remove(roomName.Length - numberLength);
         }
         opak = true;
         roomName += i;

@@ -9,6 +9,12 @@ using UnityEngine.SceneManagement;
 
 namespace Photon.Realtime
 {
+    public static class ErrorCode
+    {
+        public const short GameIdAlreadyExists = 32766;
+        public const short GameDoesNotExist = 32758;
+    }
+
     public class AuthenticationValues
     {
         public string UserId;
@@ -238,7 +244,7 @@ namespace Photon.Pun
         {
             if (rooms.ContainsKey(roomName))
             {
-                Raise(c => c.OnCreateRoomFailed(32766, "A game with the specified id already exist."));
+                Raise(c => c.OnCreateRoomFailed(ErrorCode.GameIdAlreadyExists, "A game with the specified id already exist."));
                 return false;
             }
             Enter(new Room { Name = roomName }, LocalPlayer);
@@ -250,7 +256,7 @@ namespace Photon.Pun
         {
             if (!rooms.TryGetValue(roomName, out Room room) || !room.IsOpen)
             {
-                Raise(c => c.OnJoinRoomFailed(32758, "Game does not exist"));
+                Raise(c => c.OnJoinRoomFailed(ErrorCode.GameDoesNotExist, "Game does not exist"));
                 return false;
             }
             Enter(room, LocalPlayer);
