@@ -15,7 +15,6 @@ public class Rybnik_spawner : MonoBehaviour
 
     public void GenerujVodu()
     {
-        Vector3 startPos = new Vector3(0, 0);
         // Tiles plochaVody every 10 units from startFrom; velikost (30, 20) gives 3 × 2 = 6 tiles.
         // j is never reset, so a second call adds no rows.
         while(j < velikost.y)
