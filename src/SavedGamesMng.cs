@@ -16,11 +16,11 @@ public class SavedGamesMng : MonoBehaviour
 
         foreach (var savedGame in savedGames)
         {
-            GameObject temp = Instantiate(buttonSave);
-            temp.transform.SetParent(content.transform, false);
+            GameObject button = Instantiate(buttonSave);
+            button.transform.SetParent(content.transform, false);
             // The label is the folder name, which SavedGameLoader later reads back as both room
             // and save name.
-            temp.GetComponentInChildren<TextMeshProUGUI>().text = Path.GetFileName(savedGame);
+            button.GetComponentInChildren<TextMeshProUGUI>().text = Path.GetFileName(savedGame);
 
         }
 

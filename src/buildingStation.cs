@@ -67,22 +67,22 @@ public class buildingStation : MonoBehaviour
         }
 
             Ray ray = buildView.ScreenPointToRay(Input.mousePosition);
-        GameObject temp = null;
+        GameObject hitObject = null;
 
         if (Physics.Raycast(ray, out RaycastHit hit, float.MaxValue, layerMask))
         {
-            temp = hit.transform.gameObject;
+            hitObject = hit.transform.gameObject;
             poziceMys = hit.point;
             if (remove == true && Input.GetMouseButtonDown(0))
             {
-                if (temp.transform.gameObject.GetComponent<Buildable>().destroyPovoleno == true)
+                if (hitObject.transform.gameObject.GetComponent<Buildable>().destroyPovoleno == true)
                 {
-                    FindObjectOfType<BuildingManager>().buildings.Remove(temp.transform.parent.gameObject);
-                    Destroy(temp.transform.parent.gameObject);
+                    FindObjectOfType<BuildingManager>().buildings.Remove(hitObject.transform.parent.gameObject);
+                    Destroy(hitObject.transform.parent.gameObject);
                 }
             }
         }
-        if (temp != rayHit)
+        if (hitObject != rayHit)
         {
             if (rayHit != null)
             {
@@ -97,7 +97,7 @@ public class buildingStation : MonoBehaviour
         }
         if (objekt == true)
         {
-            objekt.transform.position = new Vector3(poziceMys.x, poziceMys.y, poziceMys.z);
+            objekt.transform.position = poziceMys;
 
             objekt.GetComponentInChildren<Buildable>().polozeno = false;
 
