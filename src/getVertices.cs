@@ -42,8 +42,8 @@ public class getVertices : MonoBehaviour
             {
 
                 GameObject hranolek = PhotonNetwork.InstantiateRoomObject(objekt[Random.Range(0, objekt.Count)].name, spawn, Quaternion.Euler(0f, Random.Range(0.0f, 359f), 0f), 0);
-                float ra = 1 + Random.Range(-0.5f, 0.5f);
-                hranolek.transform.localScale = new Vector3(ra, ra, ra);
+                float scale = 1 + Random.Range(-0.5f, 0.5f);
+                hranolek.transform.localScale = new Vector3(scale, scale, scale);
                 objekty.Add(hranolek);
                 usedVer.Add(spawn);
             }
